@@ -8,11 +8,14 @@ trap 'kill $stub; rm -rf "$dir"' EXIT
 until (exec 3<>/dev/tcp/localhost/5000) 2>/dev/null; do sleep 0.2; done
 passed=0 failed=0
 check() { if [ "$2" = "$3" ]; then passed=$((passed + 1)); else failed=$((failed + 1)); echo "FAIL: $1: $2"; fi; }
-sample=$(cat src/Solution2/APITester/sample.json)
-out=$(printf 'one\ntwo\nexit\nthree\n' | timeout 20 dotnet "$dir/app/APITester.dll" | grep -c -F "$sample")
-check "a reply for each line until exit" "$out" 3
+reply=$(printf '{\n  "name": "test",\n  "value": 1\n}')
+out=$(printf 'one\ntwo\nexit\nthree\n' | timeout 20 dotnet "$dir/app/APITester.dll")
+check "sample.json's object replied for each line until exit" "$out" "$reply"$'\n'"$reply"$'\n'"$reply"
 cp -r "$dir/app" "$dir/empty" && echo '{ "url": "" }' > "$dir/empty/config.json"
 out=$(echo exit | dotnet "$dir/empty/APITester.dll")
 check "empty url" "$out" "Invalid request URL."
+rm "$dir/empty/config.json"
+out=$(echo exit | dotnet "$dir/empty/APITester.dll" | grep -c config.json)
+check "missing config.json is named" "$out" 1
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]

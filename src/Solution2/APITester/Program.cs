@@ -55,7 +55,7 @@ namespace APITester
           using (StreamReader r = new StreamReader(requestLocation))
           {
             string requestJson = r.ReadToEnd();
-            string json = JsonConvert.SerializeObject(requestJson);
+            string json = requestJson;
 
             streamWriter.Write(json);
             streamWriter.Flush();
@@ -76,7 +76,7 @@ namespace APITester
       }
       catch (Exception e)
       {
-        return "";
+        return e.Message;
       }
     }
   }
