@@ -2,7 +2,7 @@
 # Builds APITester, starts the stand-in API and checks what the program prints for its input.
 cd "$(dirname "$0")/.." || exit 1
 dir=$(mktemp -d)
-dotnet build src/Solution2/APITester -o "$dir/app" -v q || exit 1
+dotnet build src/APITester -o "$dir/app" -v q || exit 1
 python3 stubs/api.py 2>/dev/null & stub=$!
 trap 'kill $stub; rm -rf "$dir"' EXIT
 until (exec 3<>/dev/tcp/localhost/5000) 2>/dev/null; do sleep 0.2; done
