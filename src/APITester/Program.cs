@@ -55,9 +55,8 @@ namespace APITester
           using (StreamReader r = new StreamReader(requestLocation))
           {
             string requestJson = r.ReadToEnd();
-            string json = requestJson;
 
-            streamWriter.Write(json);
+            streamWriter.Write(requestJson);
             streamWriter.Flush();
             streamWriter.Close();
           }
